@@ -68,7 +68,7 @@ public class Item : MonoBehaviour {
 				break;
 			}
 		}
-		if(pressedAllButtons == true && groundScroll == false) {
+		if(pressedAllButtons == true && action2Played == false) {
 			PlayAction2();
 		}
 	}

@@ -38,7 +38,7 @@ public class Settings : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-	
+		if (Input.GetKeyDown (KeyCode.Escape)) OnBackButtonPressed ();
 	}
 
 	public static int GetBestScore () {
