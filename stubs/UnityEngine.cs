@@ -318,8 +318,7 @@ namespace UnityEngine {
 
 		public bool isPlaying { get; private set; }
 
-		public void Play () { PlayDelayed (0); }
-
+		// The delay is not waited for: the loop counts as playing at once.
 		public void PlayDelayed (float delay) {
 			isPlaying = loop;
 			Console.WriteLine ((loop ? "Loop started: " : "Sound: ") + clip.name);
