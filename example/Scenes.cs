@@ -21,7 +21,7 @@ public static class Scenes {
 		ui.winTitle = Label ("Win", ui.resultPanel.transform, "You Win").gameObject;
 		ui.winTitle.SetActive (false);
 
-		RewardedVideoController video = Video (root);
+		Video (root);
 
 		GameScript2 gs = Add<GameScript2> ("Game", root);
 		gs.gameSpeed = 2;
