@@ -29,8 +29,8 @@ public class Item : MonoBehaviour {
 		gs = GameScript.Instance;
 	}
 
-	// Use this for initialization
-	void Start () {
+	// Runs on each activation, so a reopened level restarts the loop that ResetLevel stopped.
+	void OnEnable () {
 		// Auto-scroll items start their action 2 loop at once. AnimateGround scrolls them without
 		// needing groundScroll.
 		if(groundAutoScroll) {
@@ -46,8 +46,8 @@ public class Item : MonoBehaviour {
 	}
 
 	void CheckAction() {
-		// The delay keeps counting while canShoot is true. It is zeroed only when the item
-		// re-arms.
+		// The delay keeps counting while canShoot is true. It is zeroed when the item fires and
+		// when it re-arms.
 		tmpActionDelay += Time.deltaTime;
 		if(!canShoot && tmpActionDelay >= actionTimer) {
 			canShoot = true;
@@ -103,6 +103,7 @@ public class Item : MonoBehaviour {
 				Handheld.Vibrate();
 				SoundPlayer.Instance.PlaySound(action1Sound);
 				canShoot = false;
+				tmpActionDelay = 0;
 			}
 		}
 		else {

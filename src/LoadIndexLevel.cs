@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Level select entry. It is locked unless the best score is strictly above the level's threshold.
+/// Level select entry. It is locked unless the best score has reached the level's threshold.
 /// Without a levelOFF sprite it is always open.
 /// </summary>
 public class LoadIndexLevel : MonoBehaviour {
@@ -18,7 +18,7 @@ public class LoadIndexLevel : MonoBehaviour {
 		levelImage = GetComponent<UI2DSprite> ();
 
 		if (levelOFF != null) {
-			if (Settings.GetBestScore () > gs2.scoreForOpenLevels [indexLevel]) {
+			if (Settings.GetBestScore () >= gs2.scoreForOpenLevels [indexLevel]) {
 				levelImage.sprite2D = levelON;
 			}
 			else {

@@ -50,6 +50,8 @@ public class MenuTests : SceneTest {
 		Assert.Equal (1, Said ().Split ("Vibrate").Length - 1);
 		Do ("wait 1.1", "click Action1");
 		Assert.Contains ("Sound: toy0Action1", Said ());
+		Do ("wait 2", "click Action1", "click Action1");
+		Assert.Equal (1, Said ().Split ("Vibrate").Length - 1);
 
 		Do ("press PressA", "wait 0.2");
 		Assert.Equal (0, GroundY ());
@@ -88,6 +90,11 @@ public class MenuTests : SceneTest {
 		Assert.Null (Loop ("toy0Action2"));
 		Do ("press PressA", "press PressB");
 		Assert.Equal (1.1f, Loop ("toy0Action2").pitch);
+
+		// An auto-scroll toy starts its loop again when it reopens, though its buttons were reset.
+		Get<Item> ("Toy0").groundAutoScroll = true;
+		Do ("click Close", "click Play");
+		Assert.NotNull (Loop ("toy0Action2"));
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -199,11 +200,15 @@ public class RunnerTests : SceneTest {
 		Assert.InRange (Get<UI2DSprite> ("VideoFill").fillAmount, 0, 0.01f);
 		Do ("click VideoReward");
 		Assert.False (Shown ("Dialog"));
+		Get<TimeBasedItem> ("VideoReward").timeBetweenOperations = 0.01f;
+		Thread.Sleep (20);
+		Do ("wait 0.1", "click VideoReward", "click Yes", "wait 0.1");
+		Assert.Equal ("600", Text ("Gold"));
 
 		Restart ("runner");
 		Do ("click Level0", "wait 0.1", "click VideoReward");
 		Assert.False (Shown ("Dialog"));
-		Assert.Equal ("300", Text ("Gold"));
+		Assert.Equal ("600", Text ("Gold"));
 	}
 
 	[Fact]
