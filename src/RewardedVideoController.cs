@@ -53,10 +53,11 @@ public class RewardedVideoController : MonoBehaviour {
             if (currentTimeBasedItem != null)
                 AdMob.OnRewardedVideoShown -= currentTimeBasedItem.OnVideoShown;
             currentTimeBasedItem = item;
-            // Same single-subscription rule as for lock items.
-            AdMob.OnRewardedVideoShown -= item.OnVideoShown;
-            AdMob.OnRewardedVideoShown += item.OnVideoShown;
         }
+        // Same single-subscription rule as for lock items. The same item subscribes again too,
+        // as its handler removes itself after each reward.
+        AdMob.OnRewardedVideoShown -= item.OnVideoShown;
+        AdMob.OnRewardedVideoShown += item.OnVideoShown;
     }
 
     public void ShowDialog () {

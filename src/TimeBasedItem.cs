@@ -61,10 +61,8 @@ public class TimeBasedItem : MonoBehaviour {
 
         UpdateLastTime();
         available = false;
-        // The handler removes itself, so one video grants one reward. The controller then forgets
-        // the item, so the next dialog subscribes it again.
+        // The handler removes itself, so one video grants one reward.
         AdMob.OnRewardedVideoShown -= this.OnVideoShown;
-        vc.currentTimeBasedItem = null;
     }
 
     void UpdateLastTime () {
