@@ -74,11 +74,9 @@ public class TimeBasedItem : MonoBehaviour {
     void CheckLastTimeOnStart () {
         currentDate = DateTime.Now;
 
-        long tempLong = 0;
         // With nothing saved, the default is now. oldDate then equals currentDate, and the
         // inspector values of available and the fill stay as they are.
-        tempLong = Convert.ToInt64(PlayerPrefs.GetString("timebaseditem_" + itemIndex, currentDate.ToBinary().ToString()));
-        oldDate = DateTime.FromBinary(tempLong);
+        oldDate = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("timebaseditem_" + itemIndex, currentDate.ToBinary().ToString())));
 
         if (oldDate != currentDate) {
             difference = currentDate.Subtract(oldDate);
