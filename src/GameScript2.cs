@@ -61,7 +61,7 @@ public class GameScript2 : MonoBehaviour
 		if (isStart) {
 			Rect currentRect = groundTexture.uvRect;
 
-			currentRect.y += Time.deltaTime * gameSpeed * 0.5f; ;
+			currentRect.y += Time.deltaTime * gameSpeed * 0.5f;
 
 			// Resetting to 0 after a full unit of offset keeps the value small. One full unit of
 			// uvRect offset lines up with 0.
