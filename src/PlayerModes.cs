@@ -294,25 +294,25 @@ public class PlayerModes : MonoBehaviour {
 		// listConsumedItems.
 		shop.BuyItem (0, ref gold, ref immortalCount);
 		shop.CheckItemMax (0, immortalCount);
-		shop.UpdateCountLabeles (0, immortalCount);
+		shop.UpdateCountLabels (0, immortalCount);
 	}
 
 	public void BuyTurbo () {
 		shop.BuyItem (1, ref gold, ref turboCount);
 		shop.CheckItemMax (1, turboCount);
-		shop.UpdateCountLabeles (1, turboCount);
+		shop.UpdateCountLabels (1, turboCount);
 	}
 
 	public void BuyDoubleGold () {
 		shop.BuyItem (2, ref gold, ref doubleGoldCount);
 		shop.CheckItemMax (2, doubleGoldCount);
-		shop.UpdateCountLabeles (2, doubleGoldCount);
+		shop.UpdateCountLabels (2, doubleGoldCount);
 	}
 
 	public void BuyAmmo () {
 		shop.BuyItem (3, ref gold, ref ammoCount);
 		shop.CheckItemMax (3, ammoCount);
-		shop.UpdateCountLabeles (3, ammoCount);
+		shop.UpdateCountLabels (3, ammoCount);
 	}
 
 	public void OpenShop () {
@@ -321,10 +321,10 @@ public class PlayerModes : MonoBehaviour {
 		shop.CheckItemMax (2, doubleGoldCount);
 		shop.CheckItemMax (3, ammoCount);
 
-		shop.UpdateCountLabeles (0, immortalCount);
-		shop.UpdateCountLabeles (1, turboCount);
-		shop.UpdateCountLabeles (2, doubleGoldCount);
-		shop.UpdateCountLabeles (3, ammoCount);
+		shop.UpdateCountLabels (0, immortalCount);
+		shop.UpdateCountLabels (1, turboCount);
+		shop.UpdateCountLabels (2, doubleGoldCount);
+		shop.UpdateCountLabels (3, ammoCount);
 
 		shop.CheckAvailabilityAllItems (gold);
 		shop.OpenShop ();

@@ -72,7 +72,7 @@ public class Shop : MonoBehaviour {
 		}
 	}
 
-	public void UpdateCountLabeles (int indexItem, int count) {
+	public void UpdateCountLabels (int indexItem, int count) {
 		if (listConsumedItems[indexItem].isConsumed) {
 			listConsumedItems[indexItem].countLabel.text = count.ToString() + " x";
 		}
